@@ -1,0 +1,55 @@
+using System;
+using System.Data;
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One server stand-in for all tests, and reflection on the programs' private members.
+/// </summary>
+static class Cql
+{
+	public const int Port = 21965;
+	static int next;
+
+	static Cql()
+	{
+		CqlServer.Program.Start(Port);
+	}
+
+	public static string NewName(string _prefix)
+	{
+		return _prefix + System.Diagnostics.Process.GetCurrentProcess().Id + "_" + next++;
+	}
+
+	public static CQLClient.Command Run(string _script, bool _ok = true)
+	{
+		CQLClient.Command c = new CQLClient.Command(new CQLClient.Server("127.0.0.1", Port, "u", "p"));
+		c.AddStatement(_script);
+		Assert.Equal(_ok, c.Run());
+		return c;
+	}
+
+	public static DataTable Select(string _db, string _statement)
+	{
+		return Run("open database " + _db + ";" + _statement).Results.Tables[0];
+	}
+
+	public static object Get(object _o, string _field)
+	{
+		return _o.GetType().GetField(_field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(_o);
+	}
+
+	public static object Call(object _o, string _method, params object[] _args)
+	{
+		try
+		{
+			return _o.GetType().GetMethod(_method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(_o, _args);
+		}
+		catch (TargetInvocationException e)
+		{
+			throw e.InnerException;
+		}
+	}
+}
