@@ -73,36 +73,34 @@ namespace cqlimport
 			int variable=Array.IndexOf(args,"-variable");	
 			int attributes=Array.IndexOf(args,"-attributes");	
 
-			// A flag at index 0 counts as absent in these checks (they test > 0), yet the dispatch
-			// below tests >= 0, so a mode flag placed first bypasses the exclusivity check and is
-			// chosen by dispatch order.
-			if (hourly>0)
+			// Only one mode flag may be given, wherever it stands, the first place included.
+			if (hourly>=0)
 			{
-				if (daily>0 || variable>0 || attributes>0)
+				if (daily>=0 || variable>=0 || attributes>=0)
 				{
 					ErrorBadParameters();
 					return;
 				}
 			}
-			if (daily>0)
+			if (daily>=0)
 			{
-				if (hourly>0 || variable>0 || attributes>0)
+				if (hourly>=0 || variable>=0 || attributes>=0)
 				{
 					ErrorBadParameters();
 					return;
 				}
 			}
-			if (variable>0)
+			if (variable>=0)
 			{
-				if (hourly>0 || daily>0 || attributes>0)
+				if (hourly>=0 || daily>=0 || attributes>=0)
 				{
 					ErrorBadParameters();
 					return;
 				}
 			}
-			if (attributes>0)
+			if (attributes>=0)
 			{
-				if (hourly>0 || daily>0 || variable>0)
+				if (hourly>=0 || daily>=0 || variable>=0)
 				{
 					ErrorBadParameters();
 					return;

@@ -1,4 +1,4 @@
-// A stand-in for the time-series database server, which cannot be had: `CqlServer [port]` listens
+// A stand-in for the time-series database server, which cannot be had: `CqlServer [port] [script]` listens
 // on loopback (port 2000 by default), keeps its databases in memory while it runs and executes,
 // for real, the statements that the three programs send through the CQLClient stand-in.
 using System;
@@ -70,6 +70,13 @@ namespace CqlServer
 		public static void Main(string[] args)
 		{
 			int port = args.Length > 0 ? int.Parse(args[0]) : 2000;
+			// A script file given after the port is run once at start, to make data to try with.
+			if (args.Length > 1)
+			{
+				Session session = new Session();
+				foreach (string statement in Split(File.ReadAllText(args[1])))
+					session.Execute(statement);
+			}
 			Start(port);
 			Console.WriteLine("CqlServer listening on 127.0.0.1:" + port);
 			Thread.Sleep(Timeout.Infinite);
