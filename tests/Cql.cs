@@ -36,6 +36,25 @@ static class Cql
 		return Run("open database " + _db + ";" + _statement).Results.Tables[0];
 	}
 
+	/// <summary>
+	/// Runs _act on the next dialog of type T once it shows, inside its modal loop.
+	/// </summary>
+	public static void OnDialog<T>(Action<T> _act) where T : System.Windows.Forms.Form
+	{
+		EventHandler idle = null;
+		idle = (s, e) =>
+		{
+			foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+				if (f is T && f.Visible)
+				{
+					System.Windows.Forms.Application.Idle -= idle;
+					_act((T)f);
+					return;
+				}
+		};
+		System.Windows.Forms.Application.Idle += idle;
+	}
+
 	public static object Get(object _o, string _field)
 	{
 		return _o.GetType().GetField(_field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(_o);
