@@ -371,10 +371,5 @@ namespace CqlServer
 				return ProfileTable(Evaluate(m.Groups[1].Value.Trim())).Rows.Count + " intervals";
 			throw new Exception("cannot read statement");
 		}
-
-		List<Interval> Evaluate(string _expression)
-		{
-			return Find(_expression).Values;
-		}
 	}
 }
