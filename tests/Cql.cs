@@ -37,6 +37,15 @@ static class Cql
 	}
 
 	/// <summary>
+	/// A profile's or expression's intervals as "start-stop=amount" (month/day hour), in time order.
+	/// </summary>
+	public static string Intervals(string _db, string _profile)
+	{
+		DataTable t = Select(_db, "select profile " + _profile + ";");
+		return string.Join(" ", Array.ConvertAll(t.Select(), r => string.Format("{0:M/d H}-{1:M/d H}={2}", r["start"], r["stop"], r["amount"])));
+	}
+
+	/// <summary>
 	/// Runs _act on the next dialog of type T once it shows, inside its modal loop.
 	/// </summary>
 	public static void OnDialog<T>(Action<T> _act) where T : System.Windows.Forms.Form

@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Windows.Forms;
 using cqlgraph;
 using TelviTo.GraphData;
@@ -37,24 +36,18 @@ public class ExpressionTests
 		main.Close();
 	}
 
-	static string Evaluate(string _db, string _expression)
-	{
-		DataTable t = Cql.Select(_db, "select profile " + _expression + ";");
-		return string.Join(" ", Array.ConvertAll(t.Select(), r => string.Format("{0:d H}-{1:d H}={2}", r["start"], r["stop"], r["amount"])));
-	}
-
 	[Fact]
 	public void OperatorsRollupsFiltersAndAttributeGroupsComputeFromTheData()
 	{
 		string db = Cql.NewName("expr");
 		Cql.Run("create database " + db + ";" + Data);
-		Assert.Equal("1 0-1 12=11 1 12-2 0=12 2 0-2 12=23 2 12-3 0=24", Evaluate(db, "q + p"));
-		Assert.Equal("1 0-1 12=-30 1 12-2 0=-40 2 0-2 12=-60 2 12-3 0=-70", Evaluate(db, "-( 1 + p ) * ( 10 / 5 + 8 ) / 1 + q - ( q ) * 2 + 0 * 1"));
-		Assert.Equal("1 0-2 0=3 2 0-3 0=7", Evaluate(db, "sum( 1 days p )"));
-		Assert.Equal("1 0-1 0=4", Evaluate(db, "max( 12 months p )"));
-		Assert.Equal("1 12-2 0=2", Evaluate(db, "( ( p above 1 ) below 3 )"));
-		Assert.Equal("1 0-2 0=20 2 0-3 0=35", Evaluate(db, "avg (type = \"odd\")"));
-		Assert.Equal("", Evaluate(db, "avg (type = \"none\")"));
+		Assert.Equal("1/1 0-1/1 12=11 1/1 12-1/2 0=12 1/2 0-1/2 12=23 1/2 12-1/3 0=24", Cql.Intervals(db, "q + p"));
+		Assert.Equal("1/1 0-1/1 12=-30 1/1 12-1/2 0=-40 1/2 0-1/2 12=-60 1/2 12-1/3 0=-70", Cql.Intervals(db, "-( 1 + p ) * ( 10 / 5 + 8 ) / 1 + q - ( q ) * 2 + 0 * 1"));
+		Assert.Equal("1/1 0-1/2 0=3 1/2 0-1/3 0=7", Cql.Intervals(db, "sum( 1 days p )"));
+		Assert.Equal("1/1 0-1/1 0=4", Cql.Intervals(db, "max( 12 months p )"));
+		Assert.Equal("1/1 12-1/2 0=2", Cql.Intervals(db, "( ( p above 1 ) below 3 )"));
+		Assert.Equal("1/1 0-1/2 0=20 1/2 0-1/3 0=35", Cql.Intervals(db, "avg (type = \"odd\")"));
+		Assert.Equal("", Cql.Intervals(db, "avg (type = \"none\")"));
 	}
 
 	[Theory]

@@ -49,12 +49,6 @@ public class ImportTests
 		return db;
 	}
 
-	static string Values(string _db, string _profile)
-	{
-		DataTable t = Cql.Select(_db, "select profile " + _profile + ";");
-		return string.Join(" ", Array.ConvertAll(t.Select(), r => string.Format("{0:M/d H}-{1:M/d H}={2}", r["start"], r["stop"], r["amount"])));
-	}
-
 	[Fact]
 	public void HourlyAndDailyRowsLandAsFixedIntervals()
 	{
@@ -63,9 +57,9 @@ public class ImportTests
 		string db = NewDatabase();
 		string output = Import(db, "-hourly", "-dest", "DEST", "-source", "SOURCE", "-query", "select name, start, value from fixed order by 2");
 		Assert.Contains("100%", output);
-		Assert.Equal("1/5 13-1/5 14=1.5 1/5 14-1/5 15=2.5", Values(db, "a"));
+		Assert.Equal("1/5 13-1/5 14=1.5 1/5 14-1/5 15=2.5", Cql.Intervals(db, "a"));
 		Import(db, "-daily", "-dest", "DEST", "-source", "SOURCE", "-query", "select name, start, price from fixed where name = 'b'");
-		Assert.Equal("1/5 13-1/6 13=9", Values(db, "b"));
+		Assert.Equal("1/5 13-1/6 13=9", Cql.Intervals(db, "b"));
 	}
 
 	[Fact]

@@ -12,9 +12,7 @@ public class ServerTests
 			+ "put 1,2,3 into p at 1/01/2003 every 1 days;"
 			+ "set p[ 1/1/2003 12:0 to 1/2/2003 6:00 ] = 9;"
 			+ "set p[ 1/3/2003 to 1/3/2003 + 12 hours] = 5;");
-		DataTable t = Cql.Select(db, "select profile p;");
-		Assert.Equal(new[] { "1/1 0h-1/1 12h=1", "1/1 12h-1/2 6h=9", "1/2 6h-1/3 0h=2", "1/3 0h-1/3 12h=5", "1/3 12h-1/4 0h=3" },
-			Array.ConvertAll(t.Select(), r => string.Format("{0:M/d H}h-{1:M/d H}h={2}", r["start"], r["stop"], r["amount"])));
+		Assert.Equal("1/1 0-1/1 12=1 1/1 12-1/2 6=9 1/2 6-1/3 0=2 1/3 0-1/3 12=5 1/3 12-1/4 0=3", Cql.Intervals(db, "p"));
 	}
 
 	[Fact]

@@ -42,10 +42,7 @@ namespace CQLClient
 
 		public void AddStatement(string _statement)
 		{
-			script.Append(_statement);
-			if (!_statement.TrimEnd().EndsWith(";"))
-				script.Append(';');
-			script.Append('\n');
+			script.Append(_statement).Append('\n');
 		}
 
 		public void SetProgressHandler(CommandProgressHandler _handler)
