@@ -60,7 +60,8 @@ namespace TelviTo.Graph
 		/// </summary>
 		public void AddSeries( string _name )
 		{
-			bool hadData = DataRange().First <= DataRange().Last;
+			GraphRange before = DataRange();
+			bool hadData = before.First <= before.Last;
 			if ( LineDataGenerator.GetData( dataSet, _name ) != null && !hadData )
 			{
 				for ( int i = 0; i < axes.Count; i++ )
@@ -97,7 +98,8 @@ namespace TelviTo.Graph
 			float plotHeight = origin.Y - _top - TitleHeight;
 			SizeF size = new SizeF( AxisWidth, plotHeight );
 
-			_g.DrawString( _axis.SpanDescription, _current ? new Font( Font, FontStyle.Bold ) : Font, Brushes.Black, AxisLeft, _top + 2 );
+			using ( Font title = new Font( Font, _current ? FontStyle.Bold : FontStyle.Regular ) )
+				_g.DrawString( _axis.SpanDescription, title, Brushes.Black, AxisLeft, _top + 2 );
 			_axis.SetScaling( AxisWidth );
 			foreach ( double x in _axis.GetTickCoordinates( origin, size ) )
 				_g.DrawLine( Pens.LightGray, (float)x, origin.Y, (float)x, origin.Y - plotHeight );
