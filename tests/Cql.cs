@@ -23,11 +23,11 @@ static class Cql
 		return _prefix + System.Diagnostics.Process.GetCurrentProcess().Id + "_" + next++;
 	}
 
-	public static CQLClient.Command Run(string _script, bool _ok = true)
+	public static CQLClient.Command Run(string _script)
 	{
 		CQLClient.Command c = new CQLClient.Command(new CQLClient.Server("127.0.0.1", Port, "u", "p"));
 		c.AddStatement(_script);
-		Assert.Equal(_ok, c.Run());
+		Assert.True(c.Run());
 		return c;
 	}
 

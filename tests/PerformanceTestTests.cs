@@ -7,6 +7,18 @@ using Xunit;
 public class PerformanceTestTests
 {
 	[Fact]
+	public void ThePreviewFollowsTheProfilesTheDaysAndTheIntervalLength()
+	{
+		frmPerformanceTest form = new frmPerformanceTest();
+		((TextBox)Cql.Get(form, "txtNumberOfProfiles")).Text = "3";
+		((TextBox)Cql.Get(form, "txtDaysPerProfile")).Text = "2";
+		Label preview = (Label)Cql.Get(form, "labelPreview");
+		Assert.Equal("Write out 144 total rows in 3 sets of 48", preview.Text);
+		((RadioButton)Cql.Get(form, "btnIntervalLengthDay")).Checked = true;
+		Assert.Equal("Write out 6 total rows in 3 sets of 2", preview.Text);
+	}
+
+	[Fact]
 	public void RunTestWritesEveryProfileThenShowsTheErrorTableOnASecondRun()
 	{
 		string db = Cql.NewName("perf");
