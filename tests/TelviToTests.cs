@@ -11,10 +11,10 @@ public class TelviToTests
 		return new DateTime(2003, 1, _day);
 	}
 
-	static string Show(GraphIntervalList _list)
+	static string Show(IntervalList _list)
 	{
 		string s = "";
-		foreach (Interval i in _list.Intervals)
+		foreach (Interval i in _list)
 			s += i.TimeRange.Start.Day + "-" + i.TimeRange.Stop.Day + "=" + i.Amount + " ";
 		return s.Trim();
 	}
@@ -32,15 +32,15 @@ public class TelviToTests
 
 		set.UpdateIntervalList("a", Day(3), Day(5), 7);
 		set.UpdateIntervalList("a", Day(8), Day(10), 2);
-		Assert.Equal("1-3=1 3-5=7 5-8=1 8-10=2", Show(set.GetGraphIntervalListByName("a")));
+		Assert.Equal("1-3=1 3-5=7 5-8=1 8-10=2", Show(set.GetGraphIntervalListByName("a").Intervals));
 
 		GraphRange range = set.GetGraphIntervalListsByUnit("MW").GraphRange;
 		Assert.Equal(new object[] { Day(1), Day(10), -4.0, 7.0 }, new object[] { range.First, range.Last, range.Min, range.Max });
 
 		GraphDataSet copy = set.Copy(Day(4), Day(8));
-		Assert.Equal("4-5=7 5-8=1", Show(copy.GetGraphIntervalListByName("a")));
-		Assert.Equal("", Show(copy.GetGraphIntervalListByName("b")));
-		Assert.Equal("1-3=1 3-5=7 5-8=1 8-10=2", Show(set.GetGraphIntervalListByName("a")));
+		Assert.Equal("4-5=7 5-8=1", Show(copy.GetGraphIntervalListByName("a").Intervals));
+		Assert.Equal("", Show(copy.GetGraphIntervalListByName("b").Intervals));
+		Assert.Equal("1-3=1 3-5=7 5-8=1 8-10=2", Show(set.GetGraphIntervalListByName("a").Intervals));
 
 		set.DestroyIntervalList("b");
 		Assert.Null(set.GetGraphIntervalListByName("b"));
@@ -56,10 +56,7 @@ public class TelviToTests
 		list.Update(new TimeRange(Day(3), Day(4)), 3);
 		list.Update(new Interval(Day(1), Day(2), 4));
 		list.Update(new Interval(Day(2), Day(8), 5));
-		string s = "";
-		foreach (Interval i in list)
-			s += i.TimeRange.Start.Day + "-" + i.TimeRange.Stop.Day + "=" + i.Amount + " ";
-		Assert.Equal("1-2=4 2-8=5 ", s);
+		Assert.Equal("1-2=4 2-8=5", Show(list));
 		Assert.Equal(Relationship.Before, new TimeRange(Day(1), Day(2)).GetRelationship(new TimeRange(Day(2), Day(3))));
 		Assert.Equal(Relationship.After, new TimeRange(Day(3), Day(4)).GetRelationship(new TimeRange(Day(2), Day(3))));
 	}
@@ -109,7 +106,7 @@ public class TelviToTests
 
 		GraphDataSet set = new GraphDataSet();
 		GraphIntervalList p = generator.GetData(set, "p");
-		Assert.Equal("p(MW) 1-2=1 2-3=2", p + " " + Show(p));
+		Assert.Equal("p(MW) 1-2=1 2-3=2", p + " " + Show(p.Intervals));
 		Assert.Same(p, generator.GetData(set, "p"));
 		Assert.Equal("none", generator.GetData(set, "q").Units);
 		Assert.Null(generator.GetData(set, "nosuch"));
