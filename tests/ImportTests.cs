@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Npgsql;
 using Xunit;
 
@@ -24,11 +26,16 @@ public class ImportTests
 		}
 	}
 
+	/// <summary>
+	/// Runs under a locale whose decimal separator is a comma and whose date separator is a dot.
+	/// </summary>
 	static string Import(string _db, params string[] _args)
 	{
 		StringWriter output = new StringWriter();
 		TextWriter old = Console.Out;
+		CultureInfo culture = CultureInfo.CurrentCulture;
 		Console.SetOut(output);
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			string[] args = Array.ConvertAll(_args, a => a.Replace("DEST", "server:127.0.0.1;port:" + Cql.Port + ";database:" + _db).Replace("SOURCE", Source));
@@ -38,6 +45,7 @@ public class ImportTests
 		finally
 		{
 			Console.SetOut(old);
+			Thread.CurrentThread.CurrentCulture = culture;
 		}
 		return output.ToString();
 	}
@@ -78,13 +86,13 @@ public class ImportTests
 	[Fact]
 	public void AttributesAreNamedAfterTheirColumnsAndNullsAreSkipped()
 	{
-		Sql("drop table if exists attrs; create table attrs (profile text, unit text, born timestamp, size float8, price numeric, note text)");
-		Sql("insert into attrs values ('x', 'M\"W', @p0, 0.1, 2.50, null)", new DateTime(2003, 1, 5));
+		Sql("drop table if exists attrs; create table attrs (profile text, unit text, born timestamp, size float8, price numeric, note text, rank int, ok boolean)");
+		Sql("insert into attrs values ('x', 'M\"W', @p0, 0.1, 2.50, null, 3, true)", new DateTime(2003, 1, 5));
 		string db = NewDatabase();
 		Import(db, "-attributes", "-dest", "DEST", "-source", "SOURCE", "-query", "select * from attrs");
 		DataSet r = Cql.Run("open database " + db + "; select attribute x.unit; select attribute x.born; select attribute x.size;"
-			+ "select attribute x.price; select attribute x.note;").Results;
-		Assert.Equal("MW|01/05/2003 00:00:00|0.1|2.5|", string.Join("|", Array.ConvertAll(new[] { 0, 1, 2, 3, 4 }, i => r.Tables[i].Rows[0][0])));
+			+ "select attribute x.price; select attribute x.note; select attribute x.rank; select attribute x.ok;").Results;
+		Assert.Equal("MW|01/05/2003 00:00:00|0.1|2.5||3|True", string.Join("|", Array.ConvertAll(new[] { 0, 1, 2, 3, 4, 5, 6 }, i => r.Tables[i].Rows[0][0])));
 	}
 
 	[Theory]

@@ -1,4 +1,9 @@
 using System;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Drawing;
 using TelviTo.Collections;
 using TelviTo.GraphData;
@@ -114,5 +119,40 @@ public class TelviToTests
 
 		generator.Database = "nosuchdb";
 		Assert.Null(generator.GetDataNames());
+
+		// A server whose second row has no amount: nothing of the series is kept.
+		DataSet results = new DataSet();
+		DataTable rows = results.Tables.Add("Profile0");
+		rows.Columns.Add("start", typeof(DateTime));
+		rows.Columns.Add("stop", typeof(DateTime));
+		rows.Columns.Add("amount", typeof(double));
+		rows.Rows.Add(Day(1), Day(2), 1.0);
+		rows.Rows.Add(Day(2), Day(3), DBNull.Value);
+		results.Tables.Add("Attribute0").Columns.Add("value");
+		results.Tables[1].Rows.Add("MW");
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		Thread answer = new Thread(() =>
+		{
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				BinaryWriter w = new BinaryWriter(client.GetStream());
+				new BinaryReader(client.GetStream()).ReadString();
+				w.Write('R');
+				w.Write(true);
+				foreach (DataSet d in new[] { results, new DataSet() })
+				{
+					StringWriter xml = new StringWriter();
+					d.WriteXml(xml, XmlWriteMode.WriteSchema);
+					w.Write(xml.ToString());
+				}
+			}
+		});
+		answer.Start();
+		generator.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		Assert.Null(generator.GetData(set, "r"));
+		Assert.Null(set.GetGraphIntervalListByName("r"));
+		answer.Join();
+		listener.Stop();
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Text;
 using CQLClient;
 
@@ -205,7 +206,7 @@ namespace cqlimport
 			{
 				foreach (DataColumn column in table.Columns)
 				{
-					System.Console.Write(column.ColumnName); 
+					System.Console.Write(column.ColumnName + "\t");
 				}
 				System.Console.WriteLine();
 				foreach (DataRow row in table.Rows)
@@ -260,25 +261,25 @@ namespace cqlimport
 							// The interval is appended to the start, so with "1 hours" a row at
 							// 1/5/2024 13:0 covers 1/5/2024 13:0 to 1/5/2024 13:0 + 1 hours.
 							sets="set "+name+"[ "
-								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m")
+								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m", CultureInfo.InvariantCulture)
 								+" to "
-								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m")
+								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m", CultureInfo.InvariantCulture)
 								+" + "
 								+_interval
 								+"] = "
-								+_reader.GetDouble(2)
+								+_reader.GetDouble(2).ToString(CultureInfo.InvariantCulture)
 								+";";
 						}
 						else
 						{
 							sets="set "+name+"[ "
-								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m")
+								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m", CultureInfo.InvariantCulture)
 								+" to "
-								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m")
+								+_reader.GetDateTime(1).ToString("M/d/yyyy H:m", CultureInfo.InvariantCulture)
 								+" + "
 								+_interval
 								+"] = "
-								+_reader.GetDecimal(2)
+								+_reader.GetDecimal(2).ToString(CultureInfo.InvariantCulture)
 								+";";
 						}
 
@@ -345,11 +346,11 @@ namespace cqlimport
 						}
 
 						cmd.AddStatement("set "+name+"[ "
-							+_reader.GetDateTime(1).ToString("M/d/yyyy H:m")
+							+_reader.GetDateTime(1).ToString("M/d/yyyy H:m", CultureInfo.InvariantCulture)
 							+" to "
-							+_reader.GetDateTime(2).ToString("M/d/yyyy H:m")
+							+_reader.GetDateTime(2).ToString("M/d/yyyy H:m", CultureInfo.InvariantCulture)
 							+" ] = "
-							+_reader.GetValue(3)
+							+Convert.ToString(_reader.GetValue(3), CultureInfo.InvariantCulture)
 							+";"
 							);
 					}
@@ -396,9 +397,8 @@ namespace cqlimport
 
 			while (_reader.Read())
 			{
-				// GetString throws on a null or non-string first column, so the null check never
-				// sees null from a database value.
-				string profile=_reader.GetString(0);
+				// A null first column gives a null profile, and the row is skipped.
+				string profile=_reader.IsDBNull(0) ? null : _reader.GetString(0);
 				if (profile!=null)
 				{
 						
@@ -421,24 +421,24 @@ namespace cqlimport
 							}
 							else if (_reader.GetFieldType(a) == typeof(DateTime))
 							{
-								// The date is written using the short date pattern of the current
+								// The date is written using the short date pattern of the invariant
 								// culture.
-								value="("+_reader.GetDateTime(a).ToString("d")+")";
+								value="("+_reader.GetDateTime(a).ToString("d", CultureInfo.InvariantCulture)+")";
 							}
 							else if (_reader.GetFieldType(a) == typeof(Double))
 							{
 								double d=_reader.GetDouble(a);
 								// "r" round-trip format keeps every digit of the double.
-								value=d.ToString("r");
+								value=d.ToString("r", CultureInfo.InvariantCulture);
 							}
 							else if (_reader.GetFieldType(a) == typeof(Decimal))
 							{
 								decimal d=_reader.GetDecimal(a);
-								value=d.ToString();
+								value=d.ToString(CultureInfo.InvariantCulture);
 							}
 							else
 							{
-								string s1=_reader.GetString(a);
+								string s1=Convert.ToString(_reader.GetValue(a), CultureInfo.InvariantCulture);
 								value="\""+s1.Replace("\"","")+"\"";
 							}
 							statement+=value;

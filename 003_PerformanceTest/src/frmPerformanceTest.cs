@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -372,7 +373,7 @@ namespace PerformanceTest {
 				if (i > 0) builder.Append(",");
 				double val = Math.Sin(6.23 * totalPhase/24.0) * _size;
 				totalPhase += _period;
-				builder.Append(val.ToString("F2"));
+				builder.Append(val.ToString("F2", CultureInfo.InvariantCulture));
 			}
 			_start = totalPhase;
 			return builder.ToString();
@@ -383,9 +384,9 @@ namespace PerformanceTest {
 
 			int port;
 			try {
-				// Parsed as a 16-bit signed value, so only ports up to 32767 pass; larger or
+				// Parsed as a 16-bit unsigned value, so ports 0 to 65535 pass; larger, negative or
 				// non-numeric text shows the error and no test runs.
-				port = Convert.ToInt16(txtPort.Text);
+				port = Convert.ToUInt16(txtPort.Text);
 			} catch (System.Exception ) {
 				MessageBox.Show("Illegal port!");
 				return;
@@ -464,13 +465,13 @@ namespace PerformanceTest {
 				for (j = 0; j < nDays; j++) {
 					if (btnIntervalLengthHr.Checked) {
 						string vals = "put " + SineWaveString(24, rate, size, ref phase) + " into " + profileName + " at " + 
-							startdate.ToString("M/dd/yyyy") + " every 1 hours;\n";
+							startdate.ToString("M/dd/yyyy", CultureInfo.InvariantCulture) + " every 1 hours;\n";
 						sb.Append(vals);
 						k += 24;
 					} else if (btnIntervalLengthDay.Checked) {
 						string vals = "set " + profileName + "[ " + 
-							startdate.ToString("M/dd/yyyy") + " to " +
-							enddate.ToString("M/dd/yyyy") + "] = " + 
+							startdate.ToString("M/dd/yyyy", CultureInfo.InvariantCulture) + " to " +
+							enddate.ToString("M/dd/yyyy", CultureInfo.InvariantCulture) + "] = " + 
 							j.ToString() + ";\n";
 						sb.Append(vals);
 						k++;

@@ -18,8 +18,7 @@ namespace TelviTo.GraphData
 		public int Port;
 		public string Database;
 		/// <summary>
-		/// UserName and Password are not read by MakeCommand, which always passes the literal
-		/// default credentials.
+		/// UserName and Password are the login that MakeCommand passes to the server.
 		/// </summary>
 		public string UserName = "anonymous";	//default user == "anonymous"
 		public string Password = "nopassword";	//default password == "nopassword"
@@ -41,8 +40,8 @@ namespace TelviTo.GraphData
 			CQLClient.Server serv = new CQLClient.Server( 
 				this.DomainOrIp,  //domain or IP address of CommodityServer
 				this.Port,		//port address
-				"anonymous",		//default username
-				"nopassword");		//default password
+				this.UserName,		//username
+				this.Password);		//password
 			CQLClient.Command cmd = new CQLClient.Command( serv );
 			// Every command starts by opening Database; later statements run against it, so this
 			// must stay the first statement added.
@@ -147,9 +146,8 @@ namespace TelviTo.GraphData
 								}
 								//build graphIntervalList
 								DataTable table = cmd.Results.Tables[0];
-								// The list is registered in _data before any rows are read, so if
-								// a row then fails to convert, the partly filled list stays in the
-								// dataset even though null is returned.
+								// The list is registered in _data before any rows are read; if a
+								// row then fails to convert, the catch below takes it out again.
 								graphIntervalList = _data.CreateGraphIntervalList(_name, units);
 								foreach (DataRow row in table.Rows)
 								{
@@ -197,11 +195,16 @@ namespace TelviTo.GraphData
 				}
 				catch (System.Exception)
 				{
-					//return null
+					// A list created above and only partly filled is dropped, and null returned.
+					if (graphIntervalList != null)
+					{
+						_data.DestroyIntervalList(_name);
+						graphIntervalList = null;
+					}
 				}
 			}
-			// Null when the name was rejected, the query failed or the result tables had an
-			// unexpected layout.
+			// Null when the name was rejected, the query failed, the result tables had an
+			// unexpected layout or a row failed to convert.
 			return graphIntervalList;
 		}
 	}

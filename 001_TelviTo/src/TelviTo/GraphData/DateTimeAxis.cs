@@ -252,8 +252,8 @@ namespace TelviTo.GraphData
 		}
 
 		/// <summary>
-		/// Steps by three days from the current edges, so successive views overlap rather than jump
-		/// a whole week.
+		/// Steps to three days past the current edges, which the constructor snaps back to a Sunday,
+		/// so the next view starts where this one stops and the previous one stops where it starts.
 		/// </summary>
 		public override DateTimeAxisBase Right()
 			{ return new WeekAxis( parent, stop.AddDays(3) ); }

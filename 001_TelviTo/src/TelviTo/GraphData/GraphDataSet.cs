@@ -15,10 +15,10 @@ namespace TelviTo.GraphData
 		//hack
 		static int DefaultColorCounter = 0;
 		/// <summary>
-		/// DeepSkyBlue appears twice, so the cycle of 10 holds only 9 distinct colours.
+		/// A cycle of 10 distinct colours.
 		/// </summary>
 		static Color[] DefaultColors = { Color.Blue, Color.Red, Color.Green, Color.Aqua, Color.BurlyWood,
-										   Color.DarkKhaki, Color.DeepSkyBlue, Color.DeepSkyBlue, Color.Aquamarine, 
+										   Color.DarkKhaki, Color.DeepSkyBlue, Color.DeepPink, Color.Aquamarine, 
 										   Color.Azure };
 
 		//'data'
@@ -151,6 +151,9 @@ namespace TelviTo.GraphData
 
 			DefaultColorCounter++;
 
+			// Hashtable.Add throws on a duplicate name, before the list joins its unit group.
+			GILBN.Add( name, newList );
+
 			GraphIntervalLists giLists = (GraphIntervalLists)GILBU[units];
 
 			if ( giLists == null ) //if new units
@@ -160,9 +163,6 @@ namespace TelviTo.GraphData
 			}
 			
 			giLists.Add( newList );
-			// Hashtable.Add throws on a duplicate name, but only after the list was added to its
-			// unit group, leaving the two maps out of step.
-			GILBN.Add( name, newList );
 
 			return newList;
 		}
