@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -62,6 +64,23 @@ static class Cql
 				}
 		};
 		System.Windows.Forms.Application.Idle += idle;
+	}
+
+	/// <summary>
+	/// Runs _act under a locale whose decimal separator is a comma and whose date separator is a dot.
+	/// </summary>
+	public static void InCommaLocale(Action _act)
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			_act();
+		}
+		finally
+		{
+			Thread.CurrentThread.CurrentCulture = culture;
+		}
 	}
 
 	public static object Get(object _o, string _field)

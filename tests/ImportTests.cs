@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using Npgsql;
 using Xunit;
 
@@ -26,26 +24,20 @@ public class ImportTests
 		}
 	}
 
-	/// <summary>
-	/// Runs under a locale whose decimal separator is a comma and whose date separator is a dot.
-	/// </summary>
 	static string Import(string _db, params string[] _args)
 	{
 		StringWriter output = new StringWriter();
 		TextWriter old = Console.Out;
-		CultureInfo culture = CultureInfo.CurrentCulture;
 		Console.SetOut(output);
-		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 		try
 		{
 			string[] args = Array.ConvertAll(_args, a => a.Replace("DEST", "server:127.0.0.1;port:" + Cql.Port + ";database:" + _db).Replace("SOURCE", Source));
-			Assembly.Load("cqlimport").GetType("cqlimport.ImportApplication")
-				.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+			Cql.InCommaLocale(() => Assembly.Load("cqlimport").GetType("cqlimport.ImportApplication")
+				.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args }));
 		}
 		finally
 		{
 			Console.SetOut(old);
-			Thread.CurrentThread.CurrentCulture = culture;
 		}
 		return output.ToString();
 	}

@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Globalization;
-using System.Threading;
 using System.Windows.Forms;
 using PerformanceTest;
 using Xunit;
@@ -24,16 +22,12 @@ public class PerformanceTestTests
 	public void RunTestWritesEveryProfileThenShowsTheErrorTableOnASecondRun()
 	{
 		string db = Cql.NewName("perf");
-		// Under a locale whose decimal separator is a comma and whose date separator is a dot.
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 		frmPerformanceTest form = new frmPerformanceTest();
 		((TextBox)Cql.Get(form, "txtPort")).Text = Cql.Port.ToString();
 		((TextBox)Cql.Get(form, "txtDBName")).Text = db;
 		((TextBox)Cql.Get(form, "txtNumberOfProfiles")).Text = "3";
 		((TextBox)Cql.Get(form, "txtDaysPerProfile")).Text = "2";
-		Cql.Call(form, "btnRunTest_Click", null, EventArgs.Empty);
-		Thread.CurrentThread.CurrentCulture = culture;
+		Cql.InCommaLocale(() => Cql.Call(form, "btnRunTest_Click", null, EventArgs.Empty));
 
 		Assert.Equal(100, ((ProgressBar)Cql.Get(form, "progressBar1")).Value);
 		Assert.StartsWith("48 rows in ", ((Label)Cql.Get(form, "lblRowsPerSecond")).Text);
