@@ -22,7 +22,7 @@ namespace cqlgraph
 			this.label3 = new System.Windows.Forms.Label();
 			this.btnMin = new System.Windows.Forms.Button();
 			this.btnMax = new System.Windows.Forms.Button();
-			this.button2 = new System.Windows.Forms.Button();
+			this.btnAvg = new System.Windows.Forms.Button();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
 			this.btnMin2 = new System.Windows.Forms.RadioButton();
 			this.btnMax2 = new System.Windows.Forms.RadioButton();
@@ -141,13 +141,13 @@ namespace cqlgraph
 			this.btnMax.Name = "btnMax";
 			this.btnMax.Click += new System.EventHandler(this.btnMax_Click);
 			// 
-			// button2
+			// btnAvg
 			// 
-			this.button2.Location = new System.Drawing.Point(376, 72);
-			this.button2.Size = new System.Drawing.Size(56, 24);
-			this.button2.Text = "Avg";
-			this.button2.Name = "button2";
-			this.button2.Click += new System.EventHandler(this.btnAvg_Click);
+			this.btnAvg.Location = new System.Drawing.Point(376, 72);
+			this.btnAvg.Size = new System.Drawing.Size(56, 24);
+			this.btnAvg.Text = "Avg";
+			this.btnAvg.Name = "btnAvg";
+			this.btnAvg.Click += new System.EventHandler(this.btnAvg_Click);
 			// 
 			// groupBox1
 			// 
@@ -190,7 +190,7 @@ namespace cqlgraph
 			this.btnAvg2.Size = new System.Drawing.Size(64, 20);
 			this.btnAvg2.Text = "Avg";
 			this.btnAvg2.Name = "btnAvg2";
-			this.btnAvg2.CheckedChanged += new System.EventHandler(this.btnYearly2_CheckedChanged);
+			this.btnAvg2.CheckedChanged += new System.EventHandler(this.btnAvg2_CheckedChanged);
 			// 
 			// label4
 			// 
@@ -303,7 +303,7 @@ namespace cqlgraph
 			this.Controls.Add(this.label3);
 			this.Controls.Add(this.btnMin);
 			this.Controls.Add(this.btnMax);
-			this.Controls.Add(this.button2);
+			this.Controls.Add(this.btnAvg);
 			this.Controls.Add(this.groupBox1);
 			this.Controls.Add(this.label4);
 			this.Controls.Add(this.btnHourly);

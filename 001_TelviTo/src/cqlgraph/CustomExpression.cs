@@ -26,7 +26,7 @@ namespace cqlgraph
 		private System.Windows.Forms.Button btnMax;
 		private System.Windows.Forms.Button btnRight;
 		private System.Windows.Forms.Button btnLeft;
-		private System.Windows.Forms.Button button2;
+		private System.Windows.Forms.Button btnAvg;
 		public string[] ProfileNames;
 		public string Expression="";
 
@@ -202,10 +202,7 @@ namespace cqlgraph
 		
 		}
 
-		/// <summary>
-		/// Sets the rollup for btnAvg2.
-		/// </summary>
-		private void btnYearly2_CheckedChanged(object sender, System.EventArgs e)
+		private void btnAvg2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if(btnAvg2.Checked)
 				currentRollup="avg";		
