@@ -66,17 +66,17 @@ namespace TelviTo.GraphData
 				{
 					// The row count of table 0 sizes the array; a name is taken from each row's
 					// first column.
-					int nTables = cmd.Results.Tables[0].Rows.Count;
+					int nRows = cmd.Results.Tables[0].Rows.Count;
 					// check for a data table special case hack
 					// Commodity server does not note the format of the table
 					// so we infer based on the table name
 					// tables from the server are named <TableKind><N>
 					// TableKind is one of { Profiles, Profile, Attribute }
 					// N is in [0,1,...]
-					if (nTables > 0 && cmd.Results.Tables[0].TableName == "Profiles0")
+					if (nRows > 0 && cmd.Results.Tables[0].TableName == "Profiles0")
 					{
 						//do it
-						names = new string[nTables];
+						names = new string[nRows];
 						int count = 0;
 						foreach ( DataRow row in cmd.Results.Tables[0].Rows )
 						{
@@ -103,8 +103,7 @@ namespace TelviTo.GraphData
 		/// <returns></returns>
 		public GraphIntervalList GetData( GraphDataSet _data, string _name )
 		{
-			GraphIntervalList graphIntervalList = null;
-			graphIntervalList = _data.GetGraphIntervalListByName(_name);
+			GraphIntervalList graphIntervalList = _data.GetGraphIntervalListByName(_name);
 			char[] delimiters = {'+','-','*','/',' ','(',')'};
 			char[] terminators = {';','\n','\r'};
 			// An already loaded list is returned as is, and names holding a statement terminator

@@ -11,10 +11,10 @@ namespace TelviTo.GraphData
 			: base( _parent, _date.Date )
 		{
 			stop = start.AddDays( 1 );
-			pvtlabels = new string[25];
+			pvtLabels = new string[25];
 			for ( int i = 0; i <= 24; i++ )
-				pvtlabels[i] = start.AddHours( i ).ToString( "%H" );
-			majorLabels = pvtlabels;
+				pvtLabels[i] = start.AddHours( i ).ToString( "%H" );
+			majorLabels = pvtLabels;
 			spanDescription = start.ToString( "dddd, MMMM d, yyyy" );
 			minorScaleCount = 96;
 			minorScaleShift = TimeSpan.Zero;

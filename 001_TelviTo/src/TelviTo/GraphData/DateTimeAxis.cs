@@ -108,7 +108,7 @@ namespace TelviTo.GraphData
 			{
 				coordinates[c] = _axisOrigin.X + amountScale.AmountToPixel(c);
 
-				c += 1;		// c++
+				c++;
 			}
 
 			return coordinates;
@@ -144,28 +144,25 @@ namespace TelviTo.GraphData
 
 			SizeF size;
 
-			float start = 0;	//position of control tick mark
-			DateTime dt;
+			float shift = 0;	//position of control tick mark
 
 			//calculate first control tick mark, shift by time
 			if (minorScaleShift.TotalMilliseconds > 0)
 			{
 				//determine where the control tick starts
-				dt = this.start;
-				dt = dt + minorScaleShift;
-				start = dateScale.DateToPixel(dt);
+				shift = dateScale.DateToPixel(start + minorScaleShift);
 			}
 
 			to.Y = _axisOrigin.Y + TickHeight/2;
 			// Spreads minorScaleCount ticks across the label index range, e.g. 5 labels and 8
 			// minor ticks gives a step of 0.5 index; a zero count would make this infinite, but
 			// the loop then draws nothing.
-			float divisor = (float)( majorLabels.Length-1) / (float) minorScaleCount;
+			float divisor = (float)( majorLabels.Length-1) / minorScaleCount;
 			for (c = 0; c < minorScaleCount; c++)
 			{
 				//calculate position of tick
 				//c * divisor == i
-				float pos = _axisOrigin.X + amountScale.AmountToPixel(c*divisor) - start -
+				float pos = _axisOrigin.X + amountScale.AmountToPixel(c*divisor) - shift -
 					(_minorPen.Width/2f) + 1; //adjust pen position
 			
 				from.X = pos;
@@ -199,7 +196,7 @@ namespace TelviTo.GraphData
 
 				_g.DrawString( l, _axisTextFont, _axisTextBrush, to );
 
-				c += 1;	// c++
+				c++;
 
 				if ( size.Height + TickHeight > axisWithLabels.Height )
 				{
@@ -222,7 +219,7 @@ namespace TelviTo.GraphData
 
 	public partial class DayAxis : DateTimeAxisBase
 	{
-		private string[] pvtlabels;
+		private string[] pvtLabels;
 
 		/// <summary>
 		/// Days are the finest level, so zooming in stays on this axis.

@@ -25,10 +25,10 @@ namespace TelviTo.GraphData
 		// 1 to many (if many to one, then we'd need an additional hash table to support lookup)
 		static private string[] strs = {"Square", "Round", "Triangle"};
 		/// <summary>
-		/// Must stay index-aligned with strs; the lookup returns als at the position where the
+		/// Must stay index-aligned with strs; the lookup returns shapes at the position where the
 		/// string matched.
 		/// </summary>
-		static private MarkerShape[] als = {MarkerShape.Square, MarkerShape.Round, MarkerShape.Triangle};
+		static private MarkerShape[] shapes = {MarkerShape.Square, MarkerShape.Round, MarkerShape.Triangle};
 
 		/// <summary>
 		/// maps strings to ids... 
@@ -43,7 +43,7 @@ namespace TelviTo.GraphData
 			{
 				//find it!
 				if (str == _str) {
-					return als[c];
+					return shapes[c];
 				}
 				c++;
 			}

@@ -24,7 +24,7 @@ namespace TelviTo.GraphData
 		//'data'
 		//maintain its own hashtables
 
-		private Hashtable GILBU;	//name | GraphIntervalLists
+		private Hashtable GILBU;	//units | GraphIntervalLists
 		private Hashtable GILBN;	//name | GraphIntervalList
 
 		public GraphDataSet()
@@ -35,13 +35,13 @@ namespace TelviTo.GraphData
 
 		public GraphDataSet Copy( DateTime _start, DateTime _stop )
 		{
-			GraphDataSet newb = new GraphDataSet();
+			GraphDataSet newSet = new GraphDataSet();
 
 			TimeRange timeRange = new TimeRange( _start, _stop );
 
 			foreach ( GraphIntervalList l in GILBN.Values )
 			{
-				GraphIntervalList newGIL = newb.CreateGraphIntervalList( l.Name, l.Units );
+				GraphIntervalList newGIL = newSet.CreateGraphIntervalList( l.Name, l.Units );
 				// The copy shares the same DrawProps object, so changing a copied series' colour
 				// also changes the source.
 				newGIL.DrawProps = l.DrawProps;
@@ -82,7 +82,7 @@ namespace TelviTo.GraphData
 				}
 			}
 
-			return newb;
+			return newSet;
 		}
 
 		//end-'data' modifications
@@ -104,10 +104,7 @@ namespace TelviTo.GraphData
 		{
 			// An unknown unit returns null here and the ToArray call then throws.
 			GraphIntervalLists list = (GraphIntervalLists)GILBU[unit];
-			Type aiType = Type.GetType( "TelviTo.GraphData.GraphIntervalList" );
-			GraphIntervalList[] array = (GraphIntervalList[])list.ToArray( aiType );
-
-			return array;
+			return (GraphIntervalList[])list.ToArray( typeof(GraphIntervalList) );
 		}
 
 		/// <summary>
