@@ -33,7 +33,7 @@ namespace cqlimport
 		/// </summary>
 		public void ParseDest(string _args)
 		{
-			string[] args=((string) _args).Split(';');
+			string[] args=_args.Split(';');
 			foreach (string arg in args)
 			{
 				string[] kv=arg.Split(':');
