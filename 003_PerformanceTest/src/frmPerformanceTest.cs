@@ -481,14 +481,13 @@ namespace PerformanceTest {
 					enddate = enddate.AddDays(1.0);
 				}
 
-				string cmd = sb.ToString();
-				command.AddStatement(cmd);
+				command.AddStatement(sb.ToString());
 
 				// Only the server round trip is timed, not building the script.
-				DateTime startTicks = DateTime.Now;
+				DateTime startTime = DateTime.Now;
 				good = command.Run();
-				DateTime endTicks = DateTime.Now;
-				TimeSpan interval = endTicks.Subtract(startTicks);
+				DateTime endTime = DateTime.Now;
+				TimeSpan interval = endTime.Subtract(startTime);
 				// The loop runs on the UI thread, so pending paints are pumped here to show the
 				// label.
 				Application.DoEvents();
